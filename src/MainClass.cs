@@ -9,7 +9,6 @@ using Produire.TypeModel;
 
 class MainClass
 {
-	static ScriptEngine se;
 	internal void RunCode(string [] AppArgs)
 	{
 		list = PluginManager.GetResourceAssemblies(list);
@@ -26,7 +25,7 @@ class MainClass
 		// the loaded FullName exactly.
 		pm.LoadAsStandard(list["Produire.Speech, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null"], "sapi.dll");
 		Assembly asm = Assembly.GetEntryAssembly();
-		se = new ScriptEngine();
+		ScriptEngine se = new ScriptEngine();
 		se.ApplicationArguments = AppArgs;
 		se.SetDreamer();
 		se.Run(SourceUnit.Load(asm, "keyname-checker", new string[] { "keyname-checker.rdrx", "keyname-checker1.rdrx", "keyname-checker2.rdrx", "keyname-checker3.rdrx" }), pm);
