@@ -51,9 +51,9 @@ class MainClass
 			try
 			{
 				asm = Assembly.Load((byte[])rm.GetObject(name));
-				// Stored under FullName, so a request using a partial name stays unmatched and
-				// returns null.
+				// Stored under FullName and under the name asked for, so a partial name matches too.
 				list[asm.FullName] = asm;
+				list[name] = asm;
 			}
 			catch
 			{
